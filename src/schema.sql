@@ -1,0 +1,1 @@
+CREATE TABLE users (name text PRIMARY KEY, comment text);
